@@ -164,6 +164,8 @@ public class Cheats : MonoBehaviour
 	{
 		if (GBNHZshow.Instance != null)
 		{
+			GBNHZshow.Instance.AdShown -= OnShowAds;
+			GBNHZshow.Instance.AdShown += OnShowAds;
 		}
 	}
 
@@ -205,11 +207,12 @@ public class Cheats : MonoBehaviour
 		int j = 1;
 		int printCount = 0;
 		// j only advances when a record is shown, so up to 20 visible lines are printed;
-		// printCount stops the loop once every record has been checked.
+		// printCount walks back through the records, newest first, and stops the loop once every
+		// record has been checked.
 		while (j <= 20 && log.Count - j >= 0 && printCount < log.Count)
 		{
 			printCount++;
-			Log last = log[log.Count - j];
+			Log last = log[log.Count - printCount];
 			switch (last.type)
 			{
 				case LogType.Assert:

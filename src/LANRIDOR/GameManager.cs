@@ -424,8 +424,8 @@ namespace LANRIDOR
             }
 
             // Only an improvement is stored, so replaying a level never lowers its saved stars.
-            if (PlayerPrefs.GetInt("levelStars" + PlayerPrefs.GetInt("levelCurrent")) < starsCount)
-                PlayerPrefs.SetInt("levelStars" + PlayerPrefs.GetInt("levelCurrent"), starsCount);
+            if (PlayerPrefs.GetInt("levelStars" + PlayerPrefs.GetInt("currentLevel")) < starsCount)
+                PlayerPrefs.SetInt("levelStars" + PlayerPrefs.GetInt("currentLevel"), starsCount);
         }
         /// <summary>
         /// Проигрыш.

@@ -1,0 +1,7 @@
+public class Health : StatAbility
+{
+	public void Resurrect()
+	{
+		Value = maxValue;
+	}
+}
