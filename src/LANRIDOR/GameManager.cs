@@ -453,10 +453,10 @@ namespace LANRIDOR
             // The casts truncate toward zero. Example: 100 m gives 50, a killedReward of 30 gives
             // 30, and 3 spawned animals give 7 (from 7.5), for a total of 87.
             var scoreByDistance = (int)(recordsCounter.meters * 0.5f);
-            var scoreByKilldedAnimals = (int)(recordsCounter.killedReward);
+            var scoreByKilledAnimals = (int)recordsCounter.killedReward;
             var scoreBySpawnedAnimals = (int)(recordsCounter.spawnedAnimals * 2.5f);
 
-            ScoresOnCurrentLevel = scoreByDistance + scoreByKilldedAnimals + scoreBySpawnedAnimals;
+            ScoresOnCurrentLevel = scoreByDistance + scoreByKilledAnimals + scoreBySpawnedAnimals;
             
             UIController.Instance.ShowTotalRecords(
                 (int) recordsCounter.meters, 
