@@ -204,50 +204,50 @@ public class Cheats : MonoBehaviour
 		{
 			return;
 		}
-		int j = 1;
-		int printCount = 0;
-		// j only advances when a record is shown, so up to 20 visible lines are printed;
-		// printCount walks back through the records, newest first, and stops the loop once every
+		int line = 1;
+		int checkedCount = 0;
+		// line only advances when a record is shown, so up to 20 visible lines are printed;
+		// checkedCount walks back through the records, newest first, and stops the loop once every
 		// record has been checked.
-		while (j <= 20 && log.Count - j >= 0 && printCount < log.Count)
+		while (line <= 20 && log.Count - line >= 0 && checkedCount < log.Count)
 		{
-			printCount++;
-			Log last = log[log.Count - printCount];
+			checkedCount++;
+			Log last = log[log.Count - checkedCount];
 			switch (last.type)
 			{
 				case LogType.Assert:
 					if (showAssert)
 					{
 						AddLogText(last);
-						j++;
+						line++;
 					}
 					break;
 				case LogType.Error:
 					if (showErrors)
 					{
 						AddLogText(last);
-						j++;
+						line++;
 					}
 					break;
 				case LogType.Exception:
 					if (showExceptions)
 					{
 						AddLogText(last);
-						j++;
+						line++;
 					}
 					break;
 				case LogType.Log:
 					if (showLogs)
 					{
 						AddLogText(last);
-						j++;
+						line++;
 					}
 					break;
 				case LogType.Warning:
 					if (showWarnings)
 					{
 						AddLogText(last);
-						j++;
+						line++;
 					}
 					break;
 			}
