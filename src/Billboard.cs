@@ -19,8 +19,7 @@ public class Billboard : MonoBehaviour
 
 		transform.LookAt(cam.transform, cam.transform.up);
 		transform.localScale = Vector3.one * CalculateGizmoScale(transform.position) * size;
-		Vector3 euler = transform.localRotation.eulerAngles;
-		transform.localRotation = Quaternion.Euler(euler);
+		transform.localRotation = Quaternion.Euler(transform.localRotation.eulerAngles);
 	}
 
 	float CalculateGizmoScale(Vector3 pos)
