@@ -30,7 +30,7 @@ namespace LANRIDOR
         void Update()
         {
             if (counterType == CounterType.Scores)
-                text.text = isGame ? gm.scores.ToString() : gm.scores.ToString();
+                text.text = gm.scores.ToString();
             else if (counterType == CounterType.Crystals)
                 text.text = isGame ? gm.crystals.ToString() : mm.crystals.ToString();
             else if (counterType == CounterType.Xp)
